@@ -223,6 +223,22 @@ namespace MSFramer
         [DispId(65565)]
         [TypeLibFunc(1024)]
         public virtual extern void SetDataObjectContent([In] [MarshalAs(UnmanagedType.Struct)] object ClipFormatNameOrNumber, [In] [MarshalAs(UnmanagedType.Struct)] object DataByteArray);
+
+        public virtual extern event _DFramerCtlEvents_OnFileCommandEventHandler OnFileCommand;
+
+        public virtual extern event _DFramerCtlEvents_OnDocumentOpenedEventHandler OnDocumentOpened;
+
+        public virtual extern event _DFramerCtlEvents_OnDocumentClosedEventHandler OnDocumentClosed;
+
+        public virtual extern event _DFramerCtlEvents_OnActivationChangeEventHandler OnActivationChange;
+
+        public virtual extern event _DFramerCtlEvents_BeforeDocumentClosedEventHandler BeforeDocumentClosed;
+
+        public virtual extern event _DFramerCtlEvents_BeforeDocumentSavedEventHandler BeforeDocumentSaved;
+
+        public virtual extern event _DFramerCtlEvents_OnPrintPreviewExitEventHandler OnPrintPreviewExit;
+
+        public virtual extern event _DFramerCtlEvents_OnSaveCompletedEventHandler OnSaveCompleted;
     }
 }
 
