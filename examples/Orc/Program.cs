@@ -18,17 +18,15 @@ static class Program
         int first = int.Parse(args[1], CultureInfo.InvariantCulture);
         float[] values = args.Skip(2).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
         int last = first + values.Length - 1;
-        int rc = orc_user.orc_write_an(prefix, first, last, values);
-        if (rc != 0)
-        {
-            Console.Error.WriteLine("orc_write_an failed: " + rc);
-            return 1;
-        }
         float[] read = new float[values.Length];
-        rc = orc_user.orc_read_an(prefix, first, last, read);
+        int rc = orc_user.orc_write_an(prefix, first, last, values);
+        if (rc == 0)
+        {
+            rc = orc_user.orc_read_an(prefix, first, last, read);
+        }
         if (rc != 0)
         {
-            Console.Error.WriteLine("orc_read_an failed: " + rc);
+            Console.Error.WriteLine("orc_user failed: " + rc);
             return 1;
         }
         for (int i = 0; i < read.Length; i++)
