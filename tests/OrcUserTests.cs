@@ -122,8 +122,12 @@ public class OrcUserTests
         Assert.Equal(0, orc_user.rem_read_an("plant3", "S1", 1, 2, read));
         Assert.Equal(new[] { 0f, 0f }, read);
 
+        File.Delete("remlog.log");
         Assert.Equal(0, orc_user.rem_enable_logger("plant2", "remlog"));
-        Assert.NotEqual(0, orc_user.rem_control_logger("remlog", 'S'));
+        Assert.Equal(0, orc_user.rem_control_logger("plant2", "remlog", 'S'));
+        Assert.NotEqual(0, orc_user.orc_control_logger("remlog", 'L'));
         Assert.Equal(0, orc_user.rem_disable_logger("plant2", "remlog"));
+        Assert.NotEqual(0, orc_user.rem_control_logger("plant2", "remlog", 'T'));
+        Assert.Equal(new[] { "S" }, File.ReadAllLines("remlog.log"));
     }
 }

@@ -481,6 +481,7 @@ class orc_user {
     [DllImport("orc_user.dll", EntryPoint="rem_control_logger",
 		   CharSet=CharSet.Ansi)]
     public static extern int rem_control_logger(
+	[In] string server,
 	[In] string logger_name,
 	[In] char      cmd
 	);

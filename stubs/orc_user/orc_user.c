@@ -200,13 +200,13 @@ static int set_logger(const char *server, const char *name, int enabled)
     return l ? ORC_OK : ORC_BAD_ARGS;
 }
 
-/* Appends one line to <name>.log when the local logger is enabled. */
-static int log_line(const char *name, const char *text)
+/* Appends one line to <name>.log when the server's (NULL: local) logger is enabled. */
+static int log_line(const char *server, const char *name, const char *text)
 {
     if (!name || name[0] == '\0' || !text)
         return ORC_BAD_ARGS;
     pthread_mutex_lock(&lock);
-    logger_t *l = find_logger(NULL, name, 0);
+    logger_t *l = find_logger(server, name, 0);
     int rc = ORC_REFUSED;
     if (l && l->enabled) {
         char path[1024];
@@ -262,13 +262,13 @@ int orc_disable_logger(const char *logger_name)
 
 int orc_write_logtext(const char *logger_name, const char *logger_text)
 {
-    return log_line(logger_name, logger_text);
+    return log_line(NULL, logger_name, logger_text);
 }
 
 int orc_control_logger(const char *logger_name, char cmd)
 {
     char line[2] = { cmd, '\0' };
-    return log_line(logger_name, line);
+    return log_line(NULL, logger_name, line);
 }
 
 int orc_start_reports(const char *prefix)
@@ -378,7 +378,8 @@ int rem_disable_logger(const char *server, const char *logger_name)
     return server ? set_logger(server, logger_name, 0) : ORC_BAD_ARGS;
 }
 
-int rem_control_logger(const char *logger_name, char cmd)
+int rem_control_logger(const char *server, const char *logger_name, char cmd)
 {
-    return orc_control_logger(logger_name, cmd);
+    char line[2] = { cmd, '\0' };
+    return server ? log_line(server, logger_name, line) : ORC_BAD_ARGS;
 }
