@@ -169,12 +169,11 @@ namespace MSFramer
         public virtual extern void Save([In] [Optional] [MarshalAs(UnmanagedType.Struct)] object SaveAsDocument, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object OverwriteExisting, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object WebUsername, [In] [Optional] [MarshalAs(UnmanagedType.Struct)] object WebPassword);
 
         /// <summary>
-        /// Hidden from the type library browser by TypeLibFunc 64; PrintOut is the visible print
-        /// entry point.
+        /// Hidden from the type library browser; PrintOut is the visible print entry point.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(65544)]
-        [TypeLibFunc(64)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         public virtual extern void _PrintOutOld([In] [Optional] [MarshalAs(UnmanagedType.Struct)] object PromptToSelectPrinter);
 
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -206,11 +205,10 @@ namespace MSFramer
         public virtual extern void PrintPreviewExit();
 
         /// <summary>
-        /// TypeLibFunc 1024 marks this as a non-browsable member. The format may be given as a
-        /// clipboard format name or as a format number.
+        /// The format may be given as a clipboard format name or as a format number.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
-        [TypeLibFunc(1024)]
+        [TypeLibFunc(TypeLibFuncFlags.FNonBrowsable)]
         [DispId(65564)]
         [return: MarshalAs(UnmanagedType.Struct)]
         public virtual extern object GetDataObjectContent([In] [MarshalAs(UnmanagedType.Struct)] object ClipFormatNameOrNumber);
@@ -221,7 +219,7 @@ namespace MSFramer
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(65565)]
-        [TypeLibFunc(1024)]
+        [TypeLibFunc(TypeLibFuncFlags.FNonBrowsable)]
         public virtual extern void SetDataObjectContent([In] [MarshalAs(UnmanagedType.Struct)] object ClipFormatNameOrNumber, [In] [MarshalAs(UnmanagedType.Struct)] object DataByteArray);
 
         public virtual extern event _DFramerCtlEvents_OnFileCommandEventHandler OnFileCommand;

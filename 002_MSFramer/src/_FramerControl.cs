@@ -29,7 +29,7 @@ namespace MSFramer
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(65544)]
-        [TypeLibFunc(64)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         void _PrintOutOld([In] [Optional] [MarshalAs(UnmanagedType.Struct)] object PromptToSelectPrinter);
 
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -57,14 +57,14 @@ namespace MSFramer
         void PrintPreviewExit();
 
         [MethodImpl(MethodImplOptions.InternalCall)]
-        [TypeLibFunc(1024)]
+        [TypeLibFunc(TypeLibFuncFlags.FNonBrowsable)]
         [DispId(65564)]
         [return: MarshalAs(UnmanagedType.Struct)]
         object GetDataObjectContent([In] [MarshalAs(UnmanagedType.Struct)] object ClipFormatNameOrNumber);
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(65565)]
-        [TypeLibFunc(1024)]
+        [TypeLibFunc(TypeLibFuncFlags.FNonBrowsable)]
         void SetDataObjectContent([In] [MarshalAs(UnmanagedType.Struct)] object ClipFormatNameOrNumber, [In] [MarshalAs(UnmanagedType.Struct)] object DataByteArray);
     }
 
