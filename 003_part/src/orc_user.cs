@@ -32,7 +32,7 @@ class orc_user {
 	/// ByValTStr is an inline ANSI buffer, not a pointer. Text longer than SizeConst-1 chars is cut
 	/// off so the terminator still fits.
 	/// </summary>
-	[MarshalAs(UnmanagedType.ByValTStr, SizeConst=12)] public string units;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst=ORC_UNITS_SIZE+4)] public string units;
 	[MarshalAs(UnmanagedType.R4)] public float  scale;
 	[MarshalAs(UnmanagedType.R4)] public float  offset;
 	[MarshalAs(UnmanagedType.R4)] public float  ev_high;
