@@ -44,7 +44,6 @@ namespace MSFramer
             if (m_OnSaveCompletedDelegate != null)
             {
                 m_OnSaveCompletedDelegate(Document, DocName, FullFileLocation);
-                return;
             }
         }
 
@@ -53,7 +52,6 @@ namespace MSFramer
             if (m_OnPrintPreviewExitDelegate != null)
             {
                 m_OnPrintPreviewExitDelegate();
-                return;
             }
         }
 
@@ -64,7 +62,6 @@ namespace MSFramer
             if (m_BeforeDocumentSavedDelegate != null)
             {
                 m_BeforeDocumentSavedDelegate(Document, Location, ref Cancel);
-                return;
             }
         }
 
@@ -75,7 +72,6 @@ namespace MSFramer
             if (m_BeforeDocumentClosedDelegate != null)
             {
                 m_BeforeDocumentClosedDelegate(Document, ref Cancel);
-                return;
             }
         }
 
@@ -84,7 +80,6 @@ namespace MSFramer
             if (m_OnActivationChangeDelegate != null)
             {
                 m_OnActivationChangeDelegate(fGoingActive);
-                return;
             }
         }
 
@@ -93,7 +88,6 @@ namespace MSFramer
             if (m_OnDocumentClosedDelegate != null)
             {
                 m_OnDocumentClosedDelegate();
-                return;
             }
         }
 
@@ -102,7 +96,6 @@ namespace MSFramer
             if (m_OnDocumentOpenedDelegate != null)
             {
                 m_OnDocumentOpenedDelegate(File, Document);
-                return;
             }
         }
 
@@ -113,7 +106,6 @@ namespace MSFramer
             if (m_OnFileCommandDelegate != null)
             {
                 m_OnFileCommandDelegate(Item, ref Cancel);
-                return;
             }
         }
 
